@@ -6,8 +6,8 @@ using GamepadInput;
 /// </summary>
 public enum Players
 {
-    one,
-    two
+    One,
+    Two
 }
 
 
@@ -26,4 +26,22 @@ public enum CharIndex
 {
 	One,
 	Two
+}
+
+
+/// <summary>
+/// Gives each player of the match the pad that joined for its CharIndex, then starts it.
+/// </summary>
+public class GameManager : MonoBehaviour
+{
+    public PlayerController[] players;
+
+    void Start ()
+    {
+        foreach (PlayerController player in players)
+        {
+            player.SetController(InfosToGame.Instance.ControlledBy[(int)player.index]);
+            player.setStarted();
+        }
+    }
 }
