@@ -128,9 +128,7 @@ namespace UnityEngine
         static void Remove(Object obj)
         {
             obj.destroyed = true;
-            GameObject go = obj as GameObject;
-            Component component = obj as Component;
-            if (go != null)
+            if (obj is GameObject go)
             {
                 objects.Remove(go);
                 foreach (Component c in go.components)
@@ -138,8 +136,8 @@ namespace UnityEngine
                 foreach (Transform child in go.transform.children.ToArray())
                     Remove(child.gameObject);
             }
-            else if (component != null)
-                component.gameObject.components.Remove(component);
+            else
+                ((Component)obj).gameObject.components.Remove((Component)obj);
         }
     }
 
