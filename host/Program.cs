@@ -21,7 +21,7 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#"))
+            if (line.Trim().Length == 0)
                 continue;
             Console.WriteLine("> " + line);
             if (!Run(line))
