@@ -118,7 +118,7 @@ public static class Program
         GameManager manager = UnityEngine.Object.FindObjectOfType<GameManager>();
         if (navigation != null)
         {
-            UnityEngine.UI.Image highlighted = Array.Find(navigation.buttons, x => x.color.Equals(Color.red));
+            UnityEngine.UI.Image highlighted = MenuEvents.Highlighted(navigation);
             lines.Add(string.Format("menu: [{0}]  {1}", highlighted == null ? "-" : highlighted.gameObject.name,
                 string.Join("  ", navigation.sliders.Where(s => s.tag == "Slider").Select(s => s.name + " " + s.GetComponent<UnityEngine.UI.Slider>().value))));
         }

@@ -244,7 +244,7 @@ public class MenuEvents : MonoBehaviour
     {
         if (!navigation.gameObject.activeInHierarchy || !GamePad.GetButtonUp(GamePad.Button.A, GamePad.Index.Any))
             return;
-        Image highlighted = Array.Find(navigation.buttons, x => x.color.Equals(Color.red));
+        Image highlighted = Highlighted(navigation);
         if (highlighted.gameObject.name == "1x1")
             InfosToGame.Instance.GameMode = InfosToGame.MyGameModes.OneVsOne;
         else if (highlighted.gameObject.name == "2x2")
@@ -254,5 +254,13 @@ public class MenuEvents : MonoBehaviour
         sounds.GoToCharacterSelection();
         navigation.gameObject.SetActive(false);
         selectionPanel.SetActive(true);
+    }
+
+    /// <summary>
+    /// The button that NavigationController has coloured as highlighted.
+    /// </summary>
+    public static Image Highlighted(NavigationController navigation)
+    {
+        return Array.Find(navigation.buttons, x => x.color.Equals(Color.red));
     }
 }
