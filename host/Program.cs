@@ -56,7 +56,7 @@ public static class Program
             Tilt(pad, GamePad.Axis.LeftStick, new Vector2(command == "left" ? -1 : command == "right" ? 1 : 0, command == "up" ? 1 : command == "down" ? -1 : 0), 1);
         else if (w.Length == 2 && Pad(w[1], out pad) && (command == "dup" || command == "ddown"))
             Tilt(pad, GamePad.Axis.Dpad, new Vector2(0, command == "dup" ? 1 : -1), 1);
-        else if (w.Length == 4 && command == "hold" && Pad(w[1], out pad) && Enum.TryParse(w[2], true, out button) && int.TryParse(w[3], out frames) && frames > 0)
+        else if (w.Length == 4 && command == "hold" && Pad(w[1], out pad) && Enum.TryParse(w[2], true, out button) && Enum.IsDefined(button) && int.TryParse(w[3], out frames) && frames > 0)
             Hold(pad, button, frames);
         else if (w.Length == 6 && command == "tilt" && Pad(w[1], out pad) && (w[2] == "left" || w[2] == "right")
             && float.TryParse(w[3], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && float.TryParse(w[4], NumberStyles.Float, CultureInfo.InvariantCulture, out y)
