@@ -54,10 +54,10 @@ public class GroundChecker : MonoBehaviour {
                     }
 
                 }
-                else
+                else if (!System.Array.Exists(col, x => x.transform.tag == "Ground"))
                 {
-                    // This else runs for any collider that is not Ground seen before a Ground one,
-                    // so the result depends on the order of the colliders.
+                    // This runs only when no collider in the sphere is Ground, so the result does
+                    // not depend on the order of the colliders.
                     grounded = false;
                     onGrounded = false;
                 }

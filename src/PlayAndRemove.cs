@@ -23,6 +23,7 @@ public class PlayAndRemove : MonoBehaviour {
         audioSource.pitch = pitch;
         audioSource.Play();
 
+        CancelInvoke("RemoveAudio");
         // A duration of 0 stops the sound after one clip length; otherwise it stops after duration
         // seconds, even when looping.
         Invoke("RemoveAudio", (duration == 0) ? audioClip.length : duration);

@@ -113,6 +113,12 @@ public class PlayerController : MonoBehaviour
             if (jumpForce >= jumpLimitForce)
             {
                 m_audioController.SuperJumpSound(GetComponentInChildren<CharacterSounds>().RandomSound());
+                // A trail from an earlier release that has not landed yet is let go as on landing.
+                if (trail != null)
+                {
+                    trail.transform.SetParent(null);
+                    Destroy(trail, 2);
+                }
                 trail = Instantiate(trialPrefab, sacoRigidBody.transform, false);
  
             }
@@ -152,9 +158,9 @@ public class PlayerController : MonoBehaviour
         }
         if(!m_started)
         {
-            // Until the match starts, Z velocity is overwritten every frame with the starting Z
-            // position.
-            sacoRigidBody.velocity = new Vector3(sacoRigidBody.velocity.x, sacoRigidBody.velocity.y, (startPosition.z));
+            // Until the match starts, Z velocity is overwritten every frame to bring the body back
+            // to its starting Z, so it holds still there.
+            sacoRigidBody.velocity = new Vector3(sacoRigidBody.velocity.x, sacoRigidBody.velocity.y, (startPosition.z - sacoRigidBody.transform.position.z));
         }
     }
 

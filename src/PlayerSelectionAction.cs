@@ -91,6 +91,31 @@ public class PlayerSelectionAction : MonoBehaviour
     }
 
     /// <summary>
+    /// Obtain whether the player of this game object has confirmed the character.
+    /// </summary>
+    public bool GetAlreadySelected()
+    {
+        return m_IAlreadySelected;
+    }
+
+    /// <summary>
+    /// Set whether the player of this game object has confirmed the character,
+    /// and show the field that way.
+    /// </summary>
+    public void SetAlreadySelected(bool selected)
+    {
+        m_IAlreadySelected = selected;
+        chinAnim.SetActive(selected);
+        BButton.SetActive(selected);
+        if (selected == true)
+        {
+            ActiveAButoon(false);
+            SetArrowsOnOff(false);
+            ActivePlayerImage(true);
+        }
+    }
+
+    /// <summary>
     /// To set who will control this game object.
     /// </summary>
     public void SetControlledBy(GamePad.Index Control)

@@ -203,7 +203,6 @@ public class PlayerSelectionScript : MonoBehaviour
                 //Reorder using 2 fields in vector.
                 if (i > 0 && !PlayerAction[i - 1].GetActivation())
                 {
-                    PlayerAction[i - 1].ActivePlayerModel(true);
                     PlayerAction[i].ActivePlayerModel(false);
                     PlayerAction[i - 1].ActiveAButoon(true);
                     PlayerAction[i].ActiveAButoon(false);
@@ -217,9 +216,12 @@ public class PlayerSelectionScript : MonoBehaviour
                     PlayerAction[i - 1].SetIamActivated(true);
                     PlayerAction[i].SetIamActivated(false);
                     PlayerAction[i - 1].IndexToSelect = PlayerAction[i].IndexToSelect;
+                    PlayerAction[i - 1].ActivePlayerModel(true);
                     PlayerAction[i].IndexToSelect = 0;
                     PlayerAction[i - 1].ChangePlayerImage(PlayerAction[i - 1].CharactersToSelect[PlayerAction[i - 1].IndexToSelect]);
                     PlayerAction[i].ChangePlayerImage(PlayerAction[i].CharactersToSelect[PlayerAction[i].IndexToSelect]);
+                    PlayerAction[i - 1].SetAlreadySelected(PlayerAction[i].GetAlreadySelected());
+                    PlayerAction[i].SetAlreadySelected(false);
 
                 }
             }

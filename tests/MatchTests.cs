@@ -76,6 +76,10 @@ public class MatchTests : Play
         Engine.log.Clear();
         Lines("wait 40");
         Assert.True(foot.OnWall());
+        // Grounded beside the wall, the foot stays grounded from one step to the next.
+        Assert.True(foot.isGrounded());
+        Lines("wait 1");
+        Assert.True(foot.isGrounded());
         Assert.True(Heard("SFX_Hit"));
         Assert.Contains("print: OnWall", Engine.log);
     }

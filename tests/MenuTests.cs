@@ -113,9 +113,17 @@ public class SelectionTests : Play
         Lines("B 3");
         Assert.Equal(new[] { 2, 4, 0, 0 }, m_selection.PlayerAction.Select(x => x.GetControlledBy()));
         Assert.Equal(2, Field(1).IndexToSelect);
+        Assert.Equal(new[] { false, false, true, false }, Field(1).Models.Select(x => x.activeSelf));
         Assert.False(Field(2).GetActivation());
         Assert.True(Field(2).PressToActive.activeSelf);
         Assert.Equal(2, m_selection.PlayersIn);
+
+        // A confirmed player moved down by a leaver stays confirmed, and the freed field does not.
+        Lines("A 4", "B 2", "B 2");
+        Assert.Equal(new[] { 4, 0, 0, 0 }, m_selection.PlayerAction.Select(x => x.GetControlledBy()));
+        Assert.True(Field(0).PlayerImage.activeSelf);
+        Lines("A 1", "A 1");
+        Assert.True(m_selection.LetsGoButton.activeSelf);
     }
 
     [Fact]

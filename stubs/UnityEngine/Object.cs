@@ -206,6 +206,11 @@ namespace UnityEngine
             Engine.timers.Add(new Engine.Timer { owner = this, method = methodName, due = Time.time + time });
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            Engine.timers.RemoveAll(t => t.owner == this && t.method == methodName);
+        }
+
         public void StartCoroutine(IEnumerator routine)
         {
             // The coroutine runs at once up to its first yield, then once a frame after Update.
