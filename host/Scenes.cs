@@ -165,7 +165,7 @@ public static class Scenes
 
         player.groundChecker = Checker("GroundChecker", sack, -1, sounds);
         player.headOnGround = Checker("HeadChecker", sack, 1, sounds);
-        player.trialPrefab = new GameObject("Trail");
+        player.trailPrefab = new GameObject("Trail");
 
         CharacterSounds voices = Child("Voices", sack, true).AddComponent<CharacterSounds>();
         voices.characterSounds = new[] { Clip(name + "Voice1", 1), Clip(name + "Voice2", 1), Clip(name + "Voice3", 1) };

@@ -31,7 +31,7 @@ public class PlayerController : MonoBehaviour
     public GroundChecker headOnGround;
 
     [Space(20)]
-    public GameObject trialPrefab;
+    public GameObject trailPrefab;
     private GameObject trail;
 
     [Space(20)]
@@ -119,7 +119,7 @@ public class PlayerController : MonoBehaviour
                     trail.transform.SetParent(null);
                     Destroy(trail, 2);
                 }
-                trail = Instantiate(trialPrefab, sacoRigidBody.transform, false);
+                trail = Instantiate(trailPrefab, sacoRigidBody.transform, false);
  
             }
 
