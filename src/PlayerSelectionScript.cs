@@ -182,23 +182,23 @@ public class PlayerSelectionScript : MonoBehaviour
         if (m_ControlledBy.Contains(Controller))
         {
             //Track the Index of an specific Controller
-            int Temp = m_ControlledBy.FindIndex(x => x == Controller);
+            int FieldIndex = m_ControlledBy.FindIndex(x => x == Controller);
 
-            PlayerAction[Temp].ActiveAButoon(false);
-            PlayerAction[Temp].ActivePlayerImage(false);
-            PlayerAction[Temp].ActiveScreen(true);
-            PlayerAction[Temp].SetArrowsOnOff(false);
-            PlayerAction[Temp].SetControlledBy(GamePad.Index.Any);
-            PlayerAction[Temp].ActivePlayerModel(false);
-            PlayerAction[Temp].SetIamActivated(false);
-            PlayerAction[Temp].IndexToSelect = PlayerAction[1].IndexToSelect;
-            PlayerAction[Temp].IndexToSelect = 0;
+            PlayerAction[FieldIndex].ActiveAButoon(false);
+            PlayerAction[FieldIndex].ActivePlayerImage(false);
+            PlayerAction[FieldIndex].ActiveScreen(true);
+            PlayerAction[FieldIndex].SetArrowsOnOff(false);
+            PlayerAction[FieldIndex].SetControlledBy(GamePad.Index.Any);
+            PlayerAction[FieldIndex].ActivePlayerModel(false);
+            PlayerAction[FieldIndex].SetIamActivated(false);
+            PlayerAction[FieldIndex].IndexToSelect = PlayerAction[1].IndexToSelect;
+            PlayerAction[FieldIndex].IndexToSelect = 0;
 
 
 
             // Every field after the freed slot is moved down by one, so the joined fields stay
             // contiguous from index 0 and keep matching m_ControlledBy after the Remove below.
-            for (int i = Temp; i < m_ControlledBy.Count; i++)
+            for (int i = FieldIndex; i < m_ControlledBy.Count; i++)
             {
                 //Reorder using 2 fields in vector.
                 if (i > 0 && !PlayerAction[i - 1].GetActivation())
@@ -228,8 +228,8 @@ public class PlayerSelectionScript : MonoBehaviour
 
 
 
-            // The pad is removed after the shift, so that Temp and the loop bound still use the
-            // old list.
+            // The pad is removed after the shift, so that FieldIndex and the loop bound still use
+            // the old list.
             m_ControlledBy.Remove(Controller);
             PlayersIn--;
 
