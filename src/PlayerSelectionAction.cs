@@ -247,23 +247,19 @@ public class PlayerSelectionAction : MonoBehaviour
         // ActivePlayerSelectionField fills the next free slot, not necessarily this field.
         if (m_IAmActivated == false && m_IAlreadySelected == false && (GamePad.GetButtonUp(GamePad.Button.A, GamePad.Index.One)) && ScriptPlayerSelection.CanSelectCHaracters == true)
         {
-            int Controlador = 1;
-            ScriptPlayerSelection.ActivePlayerSelectionField(Controlador,UI);
+            ScriptPlayerSelection.ActivePlayerSelectionField((int)GamePad.Index.One, UI);
         }
         else if (m_IAmActivated == false && m_IAlreadySelected == false && (GamePad.GetButtonUp(GamePad.Button.A, GamePad.Index.Two)) && ScriptPlayerSelection.CanSelectCHaracters == true)
         {
-            int Controlador = 2;
-            ScriptPlayerSelection.ActivePlayerSelectionField(Controlador, UI);
+            ScriptPlayerSelection.ActivePlayerSelectionField((int)GamePad.Index.Two, UI);
         }
         else if (m_IAmActivated == false && m_IAlreadySelected == false && (GamePad.GetButtonUp(GamePad.Button.A, GamePad.Index.Three)) && ScriptPlayerSelection.CanSelectCHaracters == true)
         {
-            int Controlador = 3;
-            ScriptPlayerSelection.ActivePlayerSelectionField(Controlador, UI);
+            ScriptPlayerSelection.ActivePlayerSelectionField((int)GamePad.Index.Three, UI);
         }
         else if (m_IAmActivated == false && m_IAlreadySelected == false && (GamePad.GetButtonUp(GamePad.Button.A, GamePad.Index.Four)) && ScriptPlayerSelection.CanSelectCHaracters == true)
         {
-            int Controlador = 4;
-            ScriptPlayerSelection.ActivePlayerSelectionField(Controlador, UI);
+            ScriptPlayerSelection.ActivePlayerSelectionField((int)GamePad.Index.Four, UI);
         }
     }
 
