@@ -39,7 +39,7 @@ public class CameraFollow : MonoBehaviour
             // The pitch comes only from the Y/Z direction, and yaw and roll are held at 0.
             float x = Mathf.Atan2(direction.y, direction.z) * -Mathf.Rad2Deg;
             //Angulo de rotação 
-            transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(x, 00, 0), 0.05f);
+            transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(x, 0, 0), 0.05f);
         }
         else
         {
@@ -50,7 +50,7 @@ public class CameraFollow : MonoBehaviour
 
             float x = Mathf.Atan2(direction.y, direction.z) * -Mathf.Rad2Deg;
             //Angulo de rotação 
-            transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(x, 00, 0), 0.05f);
+            transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(x, 0, 0), 0.05f);
         }
     }
 }

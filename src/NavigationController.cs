@@ -30,7 +30,7 @@ public class NavigationController : MonoBehaviour
     {
         // Buttons must not be empty; the first button's colour is the neutral colour for every
         // button.
-        m_buttonNeutralColor = (buttons[0]).color;
+        m_buttonNeutralColor = buttons[0].color;
         m_highlightedColor = Color.red;
         buttons [m_Index].color = m_highlightedColor;
     }
