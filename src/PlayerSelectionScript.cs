@@ -191,7 +191,6 @@ public class PlayerSelectionScript : MonoBehaviour
             PlayerAction[FieldIndex].SetControlledBy(GamePad.Index.Any);
             PlayerAction[FieldIndex].ActivePlayerModel(false);
             PlayerAction[FieldIndex].SetIamActivated(false);
-            PlayerAction[FieldIndex].IndexToSelect = PlayerAction[1].IndexToSelect;
             PlayerAction[FieldIndex].IndexToSelect = 0;
 
 
