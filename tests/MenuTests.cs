@@ -172,7 +172,6 @@ public class SelectionTests : Play
         Lines("wait 100");
         Assert.Equal("Game2x2", Scenes.Current);
         Assert.True(menuAudio == null);
-        Assert.Equal("Game2x2", Scenes.Current);
         Assert.Equal(new[] { 2, 1 }, InfosToGame.Instance.ControlledBy);
         Assert.NotSame(menuAudio, AudioController.Instance);
     }
